@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using SharpPcap;
 using SharpPcap.LibPcap;
 using SharpPcap.WinPcap;
-using SharpPcap.AirPcap;
 
 
 namespace QuaviZa
