@@ -64,7 +64,9 @@ namespace SharpPcap.WinPcap
             Open(new DeviceConfiguration
             {
                 Mode = mode == DeviceMode.Promiscuous ? DeviceModes.Promiscuous : DeviceModes.None,
-                ReadTimeout = read_timeout
+                ReadTimeout = read_timeout,
+                // hands each packet on when it arrives, not when libpcap's buffer block times out
+                Immediate = true
             });
         }
 
