@@ -312,6 +312,9 @@ namespace QuaviZa
 
             FormChangeIPaddress Form_ChangeIP = new FormChangeIPaddress();
             Form_ChangeIP.ShowDialog();
+            // frees the dialog and the message boxes it owns now; left to the finalizer, Mono lays
+            // out a half-finalized dialog and ends the program
+            Form_ChangeIP.Dispose();
 
             // wenn IP-Daten geändert wurden in der Anzeige ebenfalls ändern
             if (GlobalVar.gobjRouterData.strIPaddress != itm.SubItems[0].Text)
