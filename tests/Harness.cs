@@ -42,10 +42,6 @@ namespace QuaviZa.Tests
 
         static Harness()
         {
-            if (Environment.GetEnvironmentVariable("SYSTEMROOT") == null)
-            {
-                Environment.SetEnvironmentVariable("SYSTEMROOT", Path.Combine(Root, "stubs", "wpcap", "systemroot"));
-            }
             Thread ui = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);

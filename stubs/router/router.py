@@ -24,7 +24,7 @@ lock = threading.Lock()
 
 
 def mac_bytes(mac):
-    return bytes.fromhex(mac.replace(":", "").replace("-", ""))
+    return bytes.fromhex(mac.replace(":", ""))
 
 
 def prefix(ip, mask):
@@ -82,7 +82,7 @@ def ethernet():
         if len(request) < 18 or request[6:12] in own or request[12:14] != b"\x89\x0e":
             continue
         if request[14:18] == b"\x01\x00\x01\x00" and request[0:6] == b"\xff" * 6:
-            for router in list(routers):
+            for router in routers:
                 device_info(sock, router, request)
         elif request[14:18] == b"\x01\x00\x02\x00":
             for router in routers:
