@@ -68,6 +68,10 @@ namespace SharpPcap.WinPcap
                 // hands each packet on when it arrives, not when libpcap's buffer block times out
                 Immediate = true
             });
+            // SharpPcap's GetNextPacket takes an interrupted poll (a signal, such as a child
+            // process ending) for a ready packet and then waits in pcap_next_ex, which in
+            // immediate mode returns only with a packet; non-blocking, it returns at once.
+            NonBlockingMode = true;
         }
 
         public void SendPacket(byte[] p)
