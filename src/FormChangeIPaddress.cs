@@ -311,7 +311,7 @@ namespace QuaviZa
             WinPcapDevice device = null;
 
             // If no valid IPaddress
-            bool IsIPvalid = Regex.IsMatch(txtboxNewIP.Text, @"\b((25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$\b");
+            bool IsIPvalid = Regex.IsMatch(txtboxNewIP.Text, @"^\b((25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$\b");
             // The pattern accepts four dot-separated values from 0 to 255.
             if (IsIPvalid == false)
             {
@@ -320,7 +320,7 @@ namespace QuaviZa
             }
             
             // If no valid Subnetmask
-            bool IsNMvalid = Regex.IsMatch(txtboxNewSubnet.Text, @"\b((25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$\b");
+            bool IsNMvalid = Regex.IsMatch(txtboxNewSubnet.Text, @"^\b((25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$\b");
             // The mask gets the same check as the address, so any four octets from 0 to 255 pass.
             if (IsNMvalid == false)
             {
@@ -357,9 +357,10 @@ namespace QuaviZa
             // Read timeout is 10000 ms, so each GetNextPacket below returns null after 10 s of
             // silence. With seven tries the wait lasts about 70 s at most.
             device.Open(DeviceMode.Promiscuous, 10000);
-            // Only frames of EtherType 0x890e reach GetNextPacket, so every packet the loop sees
-            // is a reply of that type.
-            device.Filter = "ether proto 0x890e";
+            // Only frames of EtherType 0x890e from the router to this adapter reach GetNextPacket;
+            // the own request and other hosts' frames of that type would be taken for its status.
+            device.Filter = "ether proto 0x890e and ether src " + Regex.Replace(GlobalVar.gobjRouterData.strMacAddress, "..(?!$)", "$0:")
+                + " and ether dst " + Regex.Replace(device.MacAddress.ToString(), "..(?!$)", "$0:");
 
             // The request goes from the local adapter's MAC straight to the router's MAC.
             MACaddress_Source = device.MacAddress.ToString();

@@ -160,8 +160,9 @@ namespace QuaviZa
             // replies arriving right after it are captured. GetNextPacket below returns null once
             // nothing arrives within that timeout, and that is what ends the search.
             objWinPcapDevice.Open(DeviceMode.Promiscuous, 2000);
-            // filter for incoming packets from Routers
-            objWinPcapDevice.Filter = "ether proto 0x890e";
+            // filter for incoming packets from Routers to this adapter (their replies to another
+            // PC's search would list them twice)
+            objWinPcapDevice.Filter = "ether proto 0x890e and ether dst " + BitConverter.ToString(objWinPcapDevice.MacAddress.GetAddressBytes()).Replace('-', ':');
             // PhysicalAddress.ToString gives the adapter MAC as 12 hex digits without separators;
             // the request packet is built from this string.
             string strMacAddress = objWinPcapDevice.MacAddress.ToString();

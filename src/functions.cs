@@ -205,9 +205,9 @@ namespace QuaviZa
 
 
             // Field layout after the 18-byte header: tag 05, password length, password bytes, tag
-            // 03, length 08, 4 IP bytes, 4 mask bytes. That is 28 + password length bytes, so a
-            // password longer than 32 characters overflows the 60-byte buffer.
-            byte[] abytPacketToSend = new byte[60];
+            // 03, length 08, 4 IP bytes, 4 mask bytes. That is 30 + password length bytes, so a
+            // password longer than 30 characters makes the frame longer than 60 bytes.
+            byte[] abytPacketToSend = new byte[Math.Max(60, 30 + strPassword.Length)];
 
 
             //destination MAC field 
@@ -332,13 +332,11 @@ namespace QuaviZa
 
                 //extract the value after the equal sign
                 int iIndexEqualSign = strResultHTTP.IndexOf("=");
-                int iIndexLineBreak = strResultHTTP.IndexOf("\n");
+                int iIndexLineBreak = strResultHTTP.IndexOf("\n", iIndexEqualSign + 1);
                 if (iIndexLineBreak < 0)
                 {
                     iIndexLineBreak = strResultHTTP.Length;
                 }
-                // If a newline comes before the '=', the length goes negative and Substring throws
-                // ArgumentOutOfRangeException, which the WebException handler does not catch.
                 strReceivedHTTPString = strResultHTTP.Substring(iIndexEqualSign + 1, (iIndexLineBreak - iIndexEqualSign - 1));
 
             }
@@ -361,6 +359,7 @@ namespace QuaviZa
                     {
                         strReceivedHTTPString = "no access (unknown reason)";
                     }
+                    objExceptionResponse.Close();
                 }
             }
 

@@ -75,6 +75,18 @@ namespace QuaviZa.Tests
             Shell("stubs/router/up.sh " + (settings == null ? "" : "tests/routers/" + settings));
         }
 
+        /// <summary>
+        /// Half a second later, another PC on the stand-in's network (MAC 02:AA:00:00:00:01) sends
+        /// its own device-info broadcast, so that the routers' replies to it pass the PC's
+        /// interface while a job waits for replies of its own.
+        /// </summary>
+        public static void OtherPcSearches()
+        {
+            Process.Start(new ProcessStartInfo("python3", "-c \"import socket, time; time.sleep(0.5); " +
+                "s = socket.socket(socket.AF_PACKET, socket.SOCK_RAW); s.bind(('" + PcInterface + "', 0)); " +
+                "s.send(bytes.fromhex('ffffffffffff02aa00000001890e01000100') + bytes(42))\"") { UseShellExecute = false });
+        }
+
         /// <summary>Runs the action on the UI thread and hands on what it throws.</summary>
         public static void OnUi(Action action)
         {

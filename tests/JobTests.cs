@@ -55,6 +55,8 @@ namespace QuaviZa.Tests
             {
                 using (MainWindow window = Open())
                 {
+                    // the routers' replies to another PC's search are not listed
+                    OtherPcSearches();
                     List<string> seen = Search(window, Dialogs.Skip);
                     Assert.Equal(3, window.listviewRouter.Items.Count);
                     Assert.Equal(FirstRouter, Row(window, 0));
@@ -91,6 +93,8 @@ namespace QuaviZa.Tests
                 {
                     Search(window, Dialogs.Skip);
                     window.listviewRouter.FocusedItem = window.listviewRouter.Items[0];
+                    // nor taken for the router's answer while the dialog waits
+                    OtherPcSearches();
                     List<string> seen = Answering(() => Click(window, "btnChangeIP"),
                         Dialogs.ChangeIP("198.51.100.11", "255.255.255.0", DefaultPassword));
                     Assert.EndsWith("successfully changed to         198.51.100.11 / 255.255.255.0", seen[1]);

@@ -74,6 +74,7 @@ namespace QuaviZa.Tests
                         new[] { "300.1.1.1", "255.255.255.0", DefaultPassword, "No valid IP address." },
                         new[] { "198.51.100.12", "255.255.256.0", DefaultPassword, "No valid Subnet mask." },
                         new[] { "198.51.100.12", "255.255.255.0", "wrong", "Reason: Invalid password" },
+                        new[] { "198.51.100.12", "255.255.255.0", new string('p', 31), "Reason: Invalid password" },
                         new[] { "203.0.113.200", "255.255.255.0", DefaultPassword, "Reason: Bad IP address" }
                     };
                     foreach (string[] attempt in tries)
