@@ -25,7 +25,7 @@ namespace QuaviZa
             string strDataLinkTypeEthIf = "";
             string strIPaddress = "";
             string strNetmask = "";
-            string strIPv6address = "";
+            string strAddress = "";
 
             int j = 0;
 
@@ -90,12 +90,12 @@ namespace QuaviZa
                     {
                         //the IP address delivered by SharpPcap also contains an IPv6 address,
                         //if so the address string contains a colon ":"
-                        strIPv6address = (dev.Addresses[j].Addr.ipAddress.ToString());
+                        strAddress = (dev.Addresses[j].Addr.ipAddress.ToString());
                         // Keeps only dotted IPv4 strings; IPv6 text has a colon and no dot, so it
                         // is skipped.
-                        if ((strIPv6address.IndexOf(":") <= 0) && (strIPv6address.IndexOf(".") > 0))
+                        if ((strAddress.IndexOf(":") <= 0) && (strAddress.IndexOf(".") > 0))
                         {
-                            strIPaddress = strIPv6address;
+                            strIPaddress = strAddress;
                             strNetmask = (dev.Addresses[j].Netmask).ToString();
                             // One adapter can fill several slots, one for each IPv4 address it
                             // holds, so slot numbers need not match the adapter order.
@@ -295,40 +295,39 @@ namespace QuaviZa
         public static string GetRouterConfigurationDataByHTTP(string strIPaddressRouter, string strPassword, String strNameVariable)
         {
             //HTTP GET request
-            string strHttpsGetWeb = "http://" + strIPaddressRouter + "/priv/script/php/get.php" + "?nvram=" + strNameVariable;
+            string strHttpGetWeb = "http://" + strIPaddressRouter + "/priv/script/php/get.php" + "?nvram=" + strNameVariable;
 
             //Create request for HTTP GET
-            HttpWebRequest HttpsWebRequest = (HttpWebRequest)System.Net.WebRequest.Create(strHttpsGetWeb);
-            // The query is sent as plain HTTP even though the variable names contain "Https".
-            HttpsWebRequest.ProtocolVersion = System.Net.HttpVersion.Version11;
+            HttpWebRequest objHttpWebRequest = (HttpWebRequest)System.Net.WebRequest.Create(strHttpGetWeb);
+            objHttpWebRequest.ProtocolVersion = System.Net.HttpVersion.Version11;
             String strUsername = "admin";
 
             //Set-up digest authentication header
             CredentialCache myCredentialCache = new CredentialCache();
             // The Digest credential is tied to this exact URI, so the cache applies it only to
             // this request.
-            myCredentialCache.Add(new System.Uri(strHttpsGetWeb), "Digest", new System.Net.NetworkCredential(strUsername, strPassword));
+            myCredentialCache.Add(new System.Uri(strHttpGetWeb), "Digest", new System.Net.NetworkCredential(strUsername, strPassword));
 
-            HttpsWebRequest.Credentials = myCredentialCache;
-            HttpsWebRequest.PreAuthenticate = true;
+            objHttpWebRequest.Credentials = myCredentialCache;
+            objHttpWebRequest.PreAuthenticate = true;
             // Sets only the stream read/write timeout; the time to connect and get a response is
             // governed by Timeout, which keeps its default here.
-            HttpsWebRequest.ReadWriteTimeout = 2000;
-            HttpsWebRequest.AuthenticationLevel = System.Net.Security.AuthenticationLevel.MutualAuthRequested;
+            objHttpWebRequest.ReadWriteTimeout = 2000;
+            objHttpWebRequest.AuthenticationLevel = System.Net.Security.AuthenticationLevel.MutualAuthRequested;
 
             string strReceivedHTTPString = "";
 
             //read received HTTP stream
             try
             {
-                HttpWebResponse HttpWebResponse = (HttpWebResponse)HttpsWebRequest.GetResponse();
+                HttpWebResponse objHttpWebResponse = (HttpWebResponse)objHttpWebRequest.GetResponse();
 
-                Stream ResponseStream = HttpWebResponse.GetResponseStream();
+                Stream ResponseStream = objHttpWebResponse.GetResponseStream();
                 StreamReader streamreader = new StreamReader(ResponseStream, System.Text.Encoding.Default);
 
                 string strResultHTTP = streamreader.ReadToEnd();
                 ResponseStream.Close();
-                HttpWebResponse.Close();
+                objHttpWebResponse.Close();
 
                 //extract the value after the equal sign
                 int iIndexEqualSign = strResultHTTP.IndexOf("=");
