@@ -97,10 +97,10 @@ namespace QuaviZa
             int i;
 
             int intIndex = 0;
-            String strString = "";
+            String strSerialNo = "";
 
             int intIntValue;
-            int intIntValueStringLength = -1;
+            int intReasonLength = -1;
             int intReturnCode = -1;
 
             String strIPaddress = "";
@@ -110,7 +110,6 @@ namespace QuaviZa
             String strFirmwareVersion = "";
 
             // WinPcap vars
-            List<byte[]> list = new List<byte[]>();
             WinPcapDevice objWinPcapDevice = null;
 
             // clear routers table
@@ -204,11 +203,11 @@ namespace QuaviZa
                     // reason length
                     intIntValue = Convert.ToInt16(packet.Data[intIndex++]);
                     // reason length
-                    intIntValueStringLength = Convert.ToInt16(packet.Data[intIndex++]);
+                    intReasonLength = Convert.ToInt16(packet.Data[intIndex++]);
                     // reserved (4 bytes empty, length is always 25)
                     byte[] buffer = new byte[25];
                     // skip replies whose reason length does not fit the buffer or the received frame
-                    if (intIntValueStringLength > buffer.Length || intIndex + intIntValueStringLength + 10 > packet.Data.Length)
+                    if (intReasonLength > buffer.Length || intIndex + intReasonLength + 10 > packet.Data.Length)
                     {
                         // Example: a 10-byte reason needs 20 + 10 + 10 = 40 bytes. The extra 10
                         // covers the two block-length bytes plus IP and mask. Shorter frames are
@@ -219,14 +218,14 @@ namespace QuaviZa
                     // Buffer bytes past the reason length stay zero, so the decoded string is
                     // always 25 characters and the cut to 10 below cannot throw. A reason shorter
                     // than 10 bytes leaves NUL characters in the serial number.
-                    for (i = 0; i < intIntValueStringLength; i++)
+                    for (i = 0; i < intReasonLength; i++)
                     {
                         buffer[i] = packet.Data[intIndex++];
                     }
                     // reason string
-                    strString = Encoding.ASCII.GetString(buffer);
+                    strSerialNo = Encoding.ASCII.GetString(buffer);
                     // remove more than serial number in string
-                    strString = strString.Substring(0, 10);
+                    strSerialNo = strSerialNo.Substring(0, 10);
                     // block length check (low and high)
                     intIntValue = Convert.ToInt16(packet.Data[intIndex++]);
                     // Both block-length bytes are read only to move intIndex on to the IP block;
@@ -242,7 +241,7 @@ namespace QuaviZa
                     {
                         // fill list of connected networks on GUI
                         listviewRouter.Items.Add(new ListViewItem(new string[] 
-                        { strIPaddress, strSubnetMask, strSourceMAC, strString, strProductVersion, strModel, strFirmwareVersion }));
+                        { strIPaddress, strSubnetMask, strSourceMAC, strSerialNo, strProductVersion, strModel, strFirmwareVersion }));
                         // Every row is created with seven sub-items, the last three empty, because
                         // GetRouterName_Location_Firmware and btnChangeIP_Click index sub-items 4
                         // to 6 directly.
@@ -537,7 +536,7 @@ namespace QuaviZa
         /// </summary>
         private void GetRouterName_Location_Firmware()
         {
-            String strString = "";
+            String strReceivedValue = "";
             String strIP = "";
             String strSubnetMask = "";
             String strSerialno = "";
@@ -594,12 +593,12 @@ namespace QuaviZa
                         while (true)
                         {
                             // request of parameter system_name 
-                            strString = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "system_name");
+                            strReceivedValue = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "system_name");
 
                             // This exact text marks a refused login. It is compared here and again
                             // after the loop, so both places must match what
                             // GetRouterConfigurationDataByHTTP returns.
-                            if (strString == "no access (no default password)")
+                            if (strReceivedValue == "no access (no default password)")
                             {
                                  txtNoteSearchRouters.Visible = false;
                                  
@@ -626,7 +625,7 @@ namespace QuaviZa
                                       // An empty password ends the retries. The refusal text stays
                                       // in column 4 and is copied to columns 5 and 6 after the
                                       // loop.
-                                      listviewRouter.Items[i].SubItems[4].Text = strString;
+                                      listviewRouter.Items[i].SubItems[4].Text = strReceivedValue;
                                       break; // no further retries, quit while loop and leave current device request loop
                                  } 
 
@@ -635,18 +634,18 @@ namespace QuaviZa
                             else 
                             {
                                  // store string in device table
-                                 listviewRouter.Items[i].SubItems[4].Text = strString;
+                                 listviewRouter.Items[i].SubItems[4].Text = strReceivedValue;
                            
                                  // request of parameter system_location
-                                 strString = "";
+                                 strReceivedValue = "";
                                  // Location and firmware use the password that just worked for
                                  // system_name, and their answers are stored as returned.
-                                 strString = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "system_location");
-                                 listviewRouter.Items[i].SubItems[5].Text = strString;
+                                 strReceivedValue = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "system_location");
+                                 listviewRouter.Items[i].SubItems[5].Text = strReceivedValue;
                         
                                  // request of parameter firmware version 
-                                 strString = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "fwversion");
-                                 listviewRouter.Items[i].SubItems[6].Text = strString;
+                                 strReceivedValue = functions.GetRouterConfigurationDataByHTTP(strIP, strPassword, "fwversion");
+                                 listviewRouter.Items[i].SubItems[6].Text = strReceivedValue;
                                  
                                  break; // successful retrieving of parameters, quit while loop and leave current device request loop
                             }
