@@ -177,8 +177,8 @@ namespace QuaviZa
             txtPasswordNameLocationRequest.Select();
             //empty password variable since possibly there no password is required
             GlobalVar.gstrPassword = "";
-            // gstrTemp is read only here, so the caller must set it before constructing the form.
-            txtRequestPW_Msg2.Text = GlobalVar.gstrTemp;
+            // gstrRouterIdentification is read only here, so the caller must set it before constructing the form.
+            txtRequestPW_Msg2.Text = GlobalVar.gstrRouterIdentification;
         }
 
         private void txtPasswordNameLocationRequest_TextChanged(object sender, EventArgs e)

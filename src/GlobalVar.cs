@@ -39,7 +39,7 @@ namespace QuaviZa
 
         public static bool gboolDoNotClearListviewRouter = false;
 
-        public static string gstrTemp = "";
+        public static string gstrRouterIdentification = "";
         public static string gstrPassword = "";
 
     }

@@ -611,7 +611,7 @@ namespace QuaviZa
                                  this.Refresh();
 
                                  // display form 'Password request'
-                                 GlobalVar.gstrTemp = "IP:" + strIP + ", MAC:" + strMAC + ", Serial-No.:" + strSerialno;
+                                 GlobalVar.gstrRouterIdentification = "IP:" + strIP + ", MAC:" + strMAC + ", Serial-No.:" + strSerialno;
                                  FormRequestPasswort Form_RequestPassword = new FormRequestPasswort();
                                  Form_RequestPassword.ShowDialog();
 
