@@ -177,7 +177,8 @@ namespace QuaviZa
             txtPasswordNameLocationRequest.Select();
             //empty password variable since possibly there no password is required
             GlobalVar.gstrPassword = "";
-            // gstrRouterIdentification is read only here, so the caller must set it before constructing the form.
+            // gstrRouterIdentification is read only here, so the caller must set it before
+            // constructing the form.
             txtRequestPW_Msg2.Text = GlobalVar.gstrRouterIdentification;
         }
 
